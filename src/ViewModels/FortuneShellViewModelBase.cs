@@ -518,8 +518,8 @@ public abstract partial class FortuneShellViewModelBase : ObservableObject
 
     /// <summary>既定の保存先（文書フォルダ配下の作業フォルダのReports）/ Reports folder under the product's working folder in My Documents.</summary>
     protected string DefaultPdfFolder() =>
-        System.IO.Path.Combine(
-            System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), DocumentsFolderName, "Reports");
+        Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), DocumentsFolderName, "Reports");
 
     /// <summary>起動時に保存先設定を反映する（派生ViewModelのコンストラクタから呼ぶ）/ Restore saved PDF location at startup.</summary>
     protected void LoadPdfSettings()
